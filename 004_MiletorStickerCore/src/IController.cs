@@ -1,0 +1,6 @@
+namespace Miletor.Sticker.Core
+{
+    public interface IController
+    {
+    }
+}
