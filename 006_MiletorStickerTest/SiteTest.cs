@@ -24,14 +24,30 @@ namespace Miletor.Sticker.Test
                     Thread.Sleep(500);
                     try
                     {
-                        status = Get("/User/GetUserInfo.do", out body);
+                        status = Get("/", out body);
                     }
                     catch (WebException)
                     {
                     }
                 }
-                Assert.Equal(HttpStatusCode.OK, status);
-                Assert.Equal("{\"ID\":1,\"Name\":\"喜羊羊\",\"Age\":31,\"Address\":\"北京\"}", body);
+                Assert.Equal(HttpStatusCode.NotFound, status);
+
+                // The first requests come together, while the controllers are still being found.
+                string[] bodies = new string[8];
+                HttpStatusCode[] statuses = new HttpStatusCode[8];
+                Thread[] threads = new Thread[8];
+                for (int i = 0; i < 8; i++)
+                {
+                    int n = i;
+                    threads[n] = new Thread(() => statuses[n] = Get("/User/GetUserInfo.do", out bodies[n]));
+                    threads[n].Start();
+                }
+                foreach (Thread thread in threads)
+                {
+                    thread.Join();
+                }
+                Assert.All(statuses, s => Assert.Equal(HttpStatusCode.OK, s));
+                Assert.All(bodies, b => Assert.Equal("{\"ID\":1,\"Name\":\"喜羊羊\",\"Age\":31,\"Address\":\"北京\"}", b));
 
                 Assert.Equal(HttpStatusCode.InternalServerError, Get("/GetUserInfo.do", out body));
                 Assert.Contains("controllerName or methodName is null", body);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using System.Reflection;
+using System.Web;
 using System.Web.Compilation;
 
 namespace Miletor.Sticker.Core
@@ -29,33 +30,38 @@ namespace Miletor.Sticker.Core
 
                     if (!_controllerTypeCache.Initialized)
                     {
-                        _controllerTypeCache.Initialize();
-                    }
-                    ICollection refAssemblies = BuildManager.GetReferencedAssemblies();
-                    foreach (Assembly assm in refAssemblies)
-                    {
-                        foreach (Type t in assm.GetTypes())
+                        ICollection refAssemblies = BuildManager.GetReferencedAssemblies();
+                        foreach (Assembly assm in refAssemblies)
                         {
-                            if (typeof(IController).IsAssignableFrom(t) && t.Name.EndsWith("Controller", StringComparison.OrdinalIgnoreCase) && t != typeof(IController))
+                            foreach (Type t in assm.GetTypes())
                             {
-                                MethodInfo[] mis = t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod);
-
-                                foreach (MethodInfo method in mis)
+                                if (typeof(IController).IsAssignableFrom(t) && t.Name.EndsWith("Controller", StringComparison.OrdinalIgnoreCase) && t != typeof(IController))
                                 {
-                                    if (!_controllerTypeCache.ContainsController(string.Format(key, t.Name, method.Name)))
+                                    MethodInfo[] mis = t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod);
+
+                                    foreach (MethodInfo method in mis)
                                     {
-                                        _controllerTypeCache.AddControllerType(CreateRemotingObject(t, method.Name));
+                                        if (!_controllerTypeCache.ContainsController(string.Format(key, t.Name, method.Name)))
+                                        {
+                                            _controllerTypeCache.AddControllerType(CreateRemotingObject(t, method.Name));
+                                        }
                                     }
                                 }
                             }
-                        }
 
+                        }
+                        _controllerTypeCache.Initialize();
                     }
                 }
             }
 
             controllerName = controllerName.EndsWith("Controller") ? controllerName : controllerName + "Controller";
-            return _controllerTypeCache.GetControllerType(string.Format(key, controllerName,methodName));
+            string request = string.Format(key, controllerName, methodName);
+            if (!_controllerTypeCache.ContainsController(request))
+            {
+                throw new HttpException(404, string.Format("不存在：{0}", request));
+            }
+            return _controllerTypeCache.GetControllerType(request);
 
         }
         #endregion

@@ -33,7 +33,7 @@ namespace Miletor.Sticker.Core.HttpHandlers
 
             string json = jsSerializer.Serialize(obj);
 
-            context.Response.ContentType = "json/plain";
+            context.Response.ContentType = "application/json";
             context.Response.Write(json);//序列化后输出到客户端
         }
 
