@@ -13,7 +13,7 @@ namespace Miletor.Sticker.Test
         [Fact]
         public void NginxAndMonoServeControllerMethods()
         {
-            string start = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../005_MiletorStickerWeb/start.sh");
+            string start = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../MiletorStickerWeb/start.sh");
             Process site = Process.Start(new ProcessStartInfo("setsid", start) { UseShellExecute = false });
             try
             {
