@@ -70,7 +70,7 @@ namespace Miletor.Sticker.Core
         {
             if (type == null)
             {
-                throw new Exception(string.Format("类型null不存在!"));
+                throw new Exception("类型null不存在!");
             }
 
 
